@@ -376,7 +376,7 @@ namespace MMSimulatorModule
                 FPS = sence.FPS;
                 if (Global.Project.BackgroundMusic != null)
                 {
-                    GlobalMusic = new PPCAudio()
+                    BackgroundMusic = new PPCAudio()
                     {
                         AudioPath = Global.Project.BackgroundMusic.AudioPath
                     };

@@ -168,14 +168,19 @@ namespace GlobalPublic
 
         #region IEnumerable 成员
 
-        public virtual IEnumerator GetEnumerator()
+        public virtual IEnumerator<T> GetEnumerator()
         {
             // The count is read once at the start, so items added while enumerating are not
             // visited.
             for (int i = 0, count = Count; i < count; i++)
             {
-                yield return items[i];
+                yield return items[i] as T;
             }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         #endregion
