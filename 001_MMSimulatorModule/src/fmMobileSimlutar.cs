@@ -507,16 +507,16 @@ namespace MMSimulatorModule
       
         /// <summary>
         /// Scene count is refreshed on create, insert and delete so the counter's total stays
-        /// current.
+        /// current, on the window that Instance holds now, since a closed window is replaced.
         /// </summary>
         public void RegisterEvents()
         {
             SenceCreator.Instance.SenceCreated += (sence) =>
-            { mobileScreen.RefreshSenceCount(); };
+            { Instance.mobileScreen.RefreshSenceCount(); };
             SenceCreator.Instance.SenceInserted += (index,sence) =>
-            { mobileScreen.RefreshSenceCount(); };
+            { Instance.mobileScreen.RefreshSenceCount(); };
             SenceCreator.Instance.SenceDeleted += (sence) =>
-            { mobileScreen.RefreshSenceCount(); };
+            { Instance.mobileScreen.RefreshSenceCount(); };
             
         }
 

@@ -47,8 +47,7 @@ namespace Common
             using (ImageAttributes attributes = new ImageAttributes())
             {
                 attributes.SetColorMatrix(new ColorMatrix() { Matrix33 = opacity });
-                PointF[] points = { rect.Location, new PointF(rect.Right, rect.Top), new PointF(rect.Left, rect.Bottom) };
-                g.DrawImage(image, points, new RectangleF(0, 0, image.Width, image.Height), GraphicsUnit.Pixel, attributes);
+                g.DrawImage(image, Rectangle.Round(rect), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
             }
         }
         #endregion

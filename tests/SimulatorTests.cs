@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GlobalPublic;
+using JSonEntity;
+using MMSimulatorModule;
+using ModuleCreator;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The simulator plug-in: the scene's JSON form and the frames the phone screen builds from it.
+    /// </summary>
+    public class SimulatorTests
+    {
+        /// <summary>
+        /// A scene with a sprite moving from (0,100) at 0 ms to (100,200) at 400 ms, a sprite shown
+        /// only between 120 ms and 240 ms whose first key has a tween, a hidden sprite and a sound.
+        /// </summary>
+        private static ESence NewScene(string folder)
+        {
+            TestHelper.NewProject();
+            ESence sence = SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "bg.png", Color.White, 480, 640));
+            EMaterial moving = TestHelper.AddSprite(sence, TestHelper.NewImage(folder, "a.png", Color.Red), new[] { 0, 0, 100, 255 }, new[] { 400, 100, 200, 55 });
+            EAudio audio = new EAudio() { StartTime = 80 };
+            audio.AudioPath = TestHelper.NewFile(folder, "sound.wav");
+            moving.Audios.Add(audio);
+            EMaterial hidden = TestHelper.AddSprite(sence, TestHelper.NewImage(folder, "h.png", Color.Green), new[] { 0, 5, 5, 255 });
+            hidden.Visible = false;
+            EMaterial shown = TestHelper.AddSprite(sence, TestHelper.NewImage(folder, "b.png", Color.Blue), new[] { 120, 300, 300, 255 }, new[] { 240, 300, 0, 255 });
+            EKeyFrame key = (EKeyFrame)shown.KeyFrames[0];
+            key.TweenAnimation = new ETweenAnimation() { KeyFrame = key, StartTweenFrame = new ETweenFrame() { X = 200, Y = 400, Width = 10, Height = 10, Opacity = 255 } };
+            return sence;
+        }
+
+        [Fact]
+        public void SceneBecomesJsonInZOrderWithTweenStartsAndFullPaths()
+        {
+            string folder = TestHelper.NewFolder();
+            JSonSence json = JSonSence.LoadFromESence(NewScene(folder));
+            Assert.True(Path.IsPathRooted(json.BackPic) && File.Exists(json.BackPic));
+            Assert.Equal(2, json.MFrame.Count);
+            Assert.EndsWith("a.png", json.MFrame[0].Pic);
+            Assert.Equal(new[] { 0, 10 }, json.MFrame[0].Animate.Select(a => a.Stime));
+            Assert.Equal(80, json.MFrame[0].Audios.Single().Stime);
+            Assert.True(File.Exists(json.MFrame[0].Audios.Single().AudioPath));
+            JSonAnimate tweened = json.MFrame[1].Animate[0];
+            Assert.Equal(new[] { 200, 400, 10, 10 }, new[] { tweened.X, tweened.Y, tweened.W, tweened.H });
+            Assert.Equal(300, json.MFrame[1].Animate[1].X);
+        }
+
+        [Fact]
+        public void ScreenBuildsInterpolatedFramesAndPlaysTheSounds()
+        {
+            string folder = TestHelper.NewFolder();
+            ESence sence = NewScene(folder);
+            Global.Project.BackgroundMusic = new BackgroundMusic() { AudioPath = TestHelper.NewFile(folder, "music.mp3") };
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                MobileScreen screen = new MobileScreen();
+                screen.LoadFormESence(sence);
+                // 400 ms at 25 frames a second: 10 frames of 40 ms, one entry per visible sprite.
+                Assert.True(SpinWait.SpinUntil(() => screen.Frames.Count == 10 && ((PPCFrame)screen.Frames[9]).Materials.Count == 2, 10000));
+                PPCMaterial[] moving = screen.Frames.OfType<PPCFrame>().Select(f => f.Materials[0]).ToArray();
+                Assert.Equal(new RectangleF(0, 100, 48, 64), moving[0].Bounds);
+                Assert.Equal(new RectangleF(50, 150, 48, 64), moving[5].Bounds);
+                Assert.Equal(155f, moving[5].Opacity);
+                Assert.Equal(100f, moving[9].X);
+                PPCMaterial[] shown = screen.Frames.OfType<PPCFrame>().Select(f => f.Materials[1]).ToArray();
+                Assert.Null(shown[2]);
+                Assert.Equal(new RectangleF(200, 400, 10, 10), shown[3].Bounds);
+                Assert.Equal(400 - 400 / 3.0, shown[4].Y, 3);
+                Assert.Equal(0f, shown[6].Y);
+                Assert.Null(shown[7]);
+                Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("play: " + Path.GetFullPath(Global.Project.AudioTempDirectory)), 10000));
+                Assert.Contains("play: " + Global.Project.BackgroundMusic.AudioPath, output.ToString());
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+    }
+}
