@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GlobalPublic;
 using ModuleCreator;
+using Microsoft.Win32;
 using MMtools;
 using Xunit;
 
@@ -124,6 +125,17 @@ namespace Tests
                 TestHelper.Call(main, "ProcessCmdKey", new Message(), Keys.A);
                 Assert.True(simulator.Enabled);
                 main.Close();
+            }
+        }
+
+        [Fact]
+        public void NewGuidIsStoredInTheRegistry()
+        {
+            GlobalGUID guid = new GlobalGUID();
+            guid.GetNewGUID();
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\GlobalGUID"))
+            {
+                Assert.Equal(guid.GUID, key.GetValue("GUID"));
             }
         }
     }

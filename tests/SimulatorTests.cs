@@ -3,6 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using DirectUI.Core;
 using GlobalPublic;
 using JSonEntity;
 using MMSimulatorModule;
@@ -84,6 +86,30 @@ namespace Tests
             finally
             {
                 Console.SetOut(console);
+            }
+        }
+    
+        [Fact]
+        public void PickingASceneFromTheMenuPlaysIt()
+        {
+            string folder = TestHelper.NewFolder();
+            TestHelper.NewProject();
+            SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "a.png", Color.Red));
+            SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "b.png", Color.Blue));
+            using (Form form = new Form())
+            {
+                MobileScreen screen = new MobileScreen() { Dock = DockStyle.Fill };
+                form.Controls.Add(screen);
+                form.Show();
+                screen.GetMenu();
+                DUIScrollableControl menu = (DUIScrollableControl)TestHelper.Field(screen, "menuDispaly");
+                Assert.True(SpinWait.SpinUntil(() => menu.DUIControls.Count == 2 && !(bool)TestHelper.Field(screen, "isLoading"), 10000));
+                // The second 50-pixel tile starts at x 60; releasing over it picks its scene.
+                TestHelper.Call(screen, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 80, 20, 0));
+                TestHelper.Call(screen, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 80, 20, 0));
+                Assert.False(menu.Visible);
+                Assert.Equal(1, screen.SenceIndex);
+                Assert.True(SpinWait.SpinUntil(() => screen.Frames.Count == 1, 10000));
             }
         }
     }
