@@ -13,8 +13,8 @@ namespace Tests
     {
         private static void Click(Control control, int x, int y)
         {
-            TestHelper.Call(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
-            TestHelper.Call(control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            TestHelper.Mouse(control, "OnMouseDown", x, y);
+            TestHelper.Mouse(control, "OnMouseUp", x, y);
         }
 
         [Fact]

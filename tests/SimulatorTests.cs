@@ -104,9 +104,17 @@ namespace Tests
                 screen.GetMenu();
                 DUIScrollableControl menu = (DUIScrollableControl)TestHelper.Field(screen, "menuDispaly");
                 Assert.True(SpinWait.SpinUntil(() => menu.DUIControls.Count == 2 && !(bool)TestHelper.Field(screen, "isLoading"), 10000));
-                // The second 50-pixel tile starts at x 60; releasing over it picks its scene.
-                TestHelper.Call(screen, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 80, 20, 0));
-                TestHelper.Call(screen, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 80, 20, 0));
+                // The second 50-pixel tile starts at x 60: hovering thickens its border, a press
+                // released off it picks nothing, a release over it picks its scene.
+                MenuSence tile = (MenuSence)menu.DUIControls[1];
+                TestHelper.Mouse(screen, "OnMouseMove", 80, 20);
+                Assert.Equal(5, tile.Border.BorderWidth);
+                TestHelper.Mouse(screen, "OnMouseDown", 80, 20);
+                TestHelper.Mouse(screen, "OnMouseUp", 80, 200);
+                Assert.Equal(1, tile.Border.BorderWidth);
+                Assert.True(menu.Visible);
+                TestHelper.Mouse(screen, "OnMouseDown", 80, 20);
+                TestHelper.Mouse(screen, "OnMouseUp", 80, 20);
                 Assert.False(menu.Visible);
                 Assert.Equal(1, screen.SenceIndex);
                 Assert.True(SpinWait.SpinUntil(() => screen.Frames.Count == 1, 10000));

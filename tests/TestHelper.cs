@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using GlobalPublic;
 using ModuleCreator;
 
@@ -70,6 +71,14 @@ namespace Tests
         {
             return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// Sends a left-button mouse event to a control at a point.
+        /// </summary>
+        public static void Mouse(Control control, string method, int x, int y)
+        {
+            Call(control, method, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
         }
 
         public static object Field(object target, string name)

@@ -68,10 +68,10 @@ namespace MMtools {
         }
 
         /// <summary>
-        /// 把插件加到以其MenuParentName命名的菜单下
+        /// 把插件加到菜单下，其子菜单插件加到它的下面
         /// </summary>
-        private void AddPluginMenus(ToolStripMenuItem parent) {
-            foreach (IMenuPlugin plugin in MenuCreator.GetMenusByParentName(parent.Name)) {
+        private void AddPluginMenus(ToolStripMenuItem parent, List<IMenuPlugin> plugins) {
+            foreach (IMenuPlugin plugin in plugins ?? new List<IMenuPlugin>()) {
                 if (plugin.IsShowSeparator) {
                     parent.DropDownItems.Add(new ToolStripSeparator());
                 }
@@ -83,7 +83,7 @@ namespace MMtools {
                 pluginItems.Add(item);
                 parent.DropDownItems.Add(item);
                 parent.DropDownOpening += (s, e) => { RefreshPluginMenu(item); };
-                AddPluginMenus(item);
+                AddPluginMenus(item, plugin.MenuSubitem);
             }
         }
 
@@ -153,7 +153,7 @@ namespace MMtools {
         protected override void OnLoad(EventArgs e) {
             base.OnLoad(e);
             foreach (ToolStripMenuItem menu in menuStrip.Items) {
-                AddPluginMenus(menu);
+                AddPluginMenus(menu, MenuCreator.GetMenusByParentName(menu.Name));
             }
             MenuCreator.NoticePlugins.ForEach(plugin => { plugin.RegisterEvents(); plugin.Loaded(); });
             EProject project = Directory.Exists(MMtoolsConfig.LoadFromXML().TempProjectPath) ? EProject.LoadFromTemp() : null;
