@@ -42,7 +42,7 @@ namespace MMtools {
             menuStrip.Items.Add(NewMenu("menuWindow", "窗口"));
             menuStrip.Items.Add(NewMenu("menuExport", "导出"));
             menuStrip.Items.Add(NewMenu("menuHelp", "帮助",
-                NewItem("快速入门", Keys.None, () => new FmQuickStart().ShowDialog(this))));
+                NewItem("快速入门", Keys.None, () => { using (FmQuickStart quickStart = new FmQuickStart()) { quickStart.ShowDialog(this); } })));
             #endregion
             Controls.Add(pbxSence);
             Controls.Add(menuStrip);
