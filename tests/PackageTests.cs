@@ -52,5 +52,20 @@ namespace Tests
                 Assert.Equal("BackgroundMusic.mp3", file.Fileheader.Sound.FileName);
             }
         }
+
+        [Fact]
+        public void ExportOfAProjectWithNoScenesWritesAnEmptyPackage()
+        {
+            TestHelper.NewProject();
+            string package = Path.Combine(TestHelper.NewFolder(), "empty.macf");
+            FmPackageCreatingprogress.Instance.ExportPackageWithoutProgress(package);
+
+            using (ZipArchive zip = ZipFile.OpenRead(package))
+            {
+                JSonFile file = JsonConvert.DeserializeObject<JSonFile>(new StreamReader(zip.GetEntry("bin.json").Open()).ReadToEnd());
+                Assert.Empty(file.MSence);
+                Assert.Equal(0, file.Fileheader.SenceCount);
+            }
+        }
     }
 }

@@ -344,7 +344,7 @@ namespace MMPackageGenerateModule
                 Name = Global.Project.WorksName,
                 PublishData = Global.Project.PublishDate.Year.ToString() + Global.Project.PublishDate.Month.ToString() + Global.Project.PublishDate.Day.ToString(),
                 Publisher = Global.Project.Publisher,
-                ReservedF0 = sences.Select(s => s.MFrame.OfType<JSonFrame>().ToList().Exists(f => f.Animate.Count > 2)).Aggregate((s1, s2) => s1 ? s2 : false) ? "0" : "1",//1为自动，0为点击
+                ReservedF0 = sences.Select(s => s.MFrame.OfType<JSonFrame>().ToList().Exists(f => f.Animate.Count > 2)).Aggregate(true, (s1, s2) => s1 ? s2 : false) ? "0" : "1",//1为自动，0为点击
                 ScenVersion = (byte)1,
                 ScreenSize = new BaseSize() { Width = (uint)Global.Project.Resolution.Width, Height = (uint)Global.Project.Resolution.Height },
                 SenceCount = Global.Project.Sences.Count,
