@@ -74,6 +74,8 @@ namespace Tests
             string folder = TestHelper.NewFolder();
             SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "a.png", Color.Red));
             SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "b.png", Color.Blue));
+            // A scene with no background picture has no file to copy, and opens all the same.
+            project.Sences.Add(new ESence());
             Assert.True(MainCreator.Instance.IsChanged);
             MainCreator.Instance.SaveProject();
             Assert.False(MainCreator.Instance.IsChanged);
@@ -83,7 +85,7 @@ namespace Tests
             MainCreator.Instance.CloseProject();
             MainCreator.Instance.OpenProject(Path.Combine(project.ProjectLocation, "Comic", "作品.mmtool"));
             Assert.NotSame(project, Global.Project);
-            Assert.Equal(2, Global.Project.Sences.Count);
+            Assert.Equal(3, Global.Project.Sences.Count);
             Assert.Equal(480, Global.Project.Resolution.Width);
             ESence opened = (ESence)Global.Project.Sences[1];
             Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)opened.Image).GetPixel(1, 1).ToArgb());

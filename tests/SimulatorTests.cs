@@ -70,18 +70,26 @@ namespace Tests
                 // 400 ms at 25 frames a second: 10 frames of 40 ms, one entry per visible sprite.
                 Assert.True(SpinWait.SpinUntil(() => screen.Frames.Count == 10 && ((PPCFrame)screen.Frames[9]).Materials.Count == 2, 10000));
                 PPCMaterial[] moving = screen.Frames.OfType<PPCFrame>().Select(f => f.Materials[0]).ToArray();
-                Assert.Equal(new RectangleF(0, 100, 48, 64), moving[0].Bounds);
-                Assert.Equal(new RectangleF(50, 150, 48, 64), moving[5].Bounds);
+                // X and Y are the sprite's centre.
+                Assert.Equal(new RectangleF(-24, 68, 48, 64), moving[0].Bounds);
+                Assert.Equal(new RectangleF(26, 118, 48, 64), moving[5].Bounds);
                 Assert.Equal(155f, moving[5].Opacity);
                 Assert.Equal(100f, moving[9].X);
                 PPCMaterial[] shown = screen.Frames.OfType<PPCFrame>().Select(f => f.Materials[1]).ToArray();
                 Assert.Null(shown[2]);
-                Assert.Equal(new RectangleF(200, 400, 10, 10), shown[3].Bounds);
+                Assert.Equal(new RectangleF(195, 395, 10, 10), shown[3].Bounds);
                 Assert.Equal(400 - 400 / 3.0, shown[4].Y, 3);
                 Assert.Equal(0f, shown[6].Y);
                 Assert.Null(shown[7]);
                 Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("play: " + Path.GetFullPath(Global.Project.AudioTempDirectory)), 10000));
                 Assert.Contains("play: " + Global.Project.BackgroundMusic.AudioPath, output.ToString());
+
+                // A sprite picture gone from the temp folder fails the load: it is logged and no
+                // half-built scene plays.
+                File.Delete(((EMaterial)sence.Materials[0]).ImagePath);
+                screen.Stop();
+                screen.LoadFormESence(sence);
+                Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("模拟器加载场景出错") && screen.Frames.Count == 0, 10000));
             }
             finally
             {
@@ -90,11 +98,34 @@ namespace Tests
         }
     
         [Fact]
-        public void PickingASceneFromTheMenuPlaysIt()
+        public void ReopenedWindowCountsNewScenesAndClosesForANewProject()
         {
             string folder = TestHelper.NewFolder();
             TestHelper.NewProject();
             SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "a.png", Color.Red));
+            FmMobileSimlutar closed = FmMobileSimlutar.Instance;
+            closed.RegisterEvents();
+            closed.MenuClick(null);
+            closed.Close();
+            closed.MenuClick(null);
+            FmMobileSimlutar window = FmMobileSimlutar.Instance;
+            Assert.NotSame(closed, window);
+            BottomControlPanel panel = (BottomControlPanel)TestHelper.Field(window, "bottomControlPanel");
+            Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return panel.Text == "1/1"; }, 10000));
+            SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "b.png", Color.Blue));
+            Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return panel.Text == "1/2"; }, 10000));
+            TestHelper.NewProject();
+            Assert.False(window.Visible);
+        }
+
+        [Fact]
+        public void PickingASceneFromTheMenuPlaysIt()
+        {
+            string folder = TestHelper.NewFolder();
+            TestHelper.NewProject();
+            ESence first = SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "a.png", Color.Red));
+            // A sprite centred at (0,100) covers x -24..24 of the scene.
+            TestHelper.AddSprite(first, TestHelper.NewImage(folder, "s.png", Color.Lime), new[] { 0, 0, 100, 255 });
             SenceCreator.Instance.CreateSence(TestHelper.NewImage(folder, "b.png", Color.Blue));
             using (Form form = new Form())
             {
@@ -104,6 +135,9 @@ namespace Tests
                 screen.GetMenu();
                 DUIScrollableControl menu = (DUIScrollableControl)TestHelper.Field(screen, "menuDispaly");
                 Assert.True(SpinWait.SpinUntil(() => menu.DUIControls.Count == 2 && !(bool)TestHelper.Field(screen, "isLoading"), 10000));
+                Bitmap thumbnail = (Bitmap)((MenuSence)menu.DUIControls[0]).Image;
+                Assert.Equal(Color.Lime.ToArgb(), thumbnail.GetPixel(5, 100).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), thumbnail.GetPixel(40, 100).ToArgb());
                 // The second 50-pixel tile starts at x 60: hovering thickens its border, a press
                 // released off it picks nothing, a release over it picks its scene.
                 MenuSence tile = (MenuSence)menu.DUIControls[1];

@@ -371,7 +371,7 @@ namespace MMSimulatorModule
             this.Invalidate();
             // BeginInvoke on a delegate runs the body on a thread-pool thread; the callback runs
             // on that thread too, not on the UI thread.
-            new Action(() =>
+            Action load = () =>
             {
                 FPS = sence.FPS;
                 if (Global.Project.BackgroundMusic != null)
@@ -391,8 +391,13 @@ namespace MMSimulatorModule
                 {
                     this.Invalidate();
                 }, null);
-                // The background picture is shared by reference between all frames of the scene.
-                var bitmap = Common.Tools.CloneImage(Image.FromFile(m.BackPic));
+                // The background picture is shared by reference between all frames of the scene;
+                // the file's own image is released once copied.
+                Image bitmap;
+                using (Image original = Image.FromFile(m.BackPic))
+                {
+                    bitmap = Common.Tools.CloneImage(original);
+                }
                 #endregion
                 #region 底图
                 // A scene with no sprites gets one static frame. The early return still reaches
@@ -454,7 +459,11 @@ namespace MMSimulatorModule
                     });
                     #endregion
                     currentLength = 0;
-                    var bit = Common.Tools.CloneImage(Image.FromFile(frame.Pic));
+                    Image bit;
+                    using (Image original = Image.FromFile(frame.Pic))
+                    {
+                        bit = Common.Tools.CloneImage(original);
+                    }
                     List<JSonEntity.JSonAnimate> list = frame.Animate.OfType<JSonEntity.JSonAnimate>().OrderBy(s => s.Id).ToList();
                     // Each frame gets exactly one entry per sprite, null when hidden, so the
                     // Materials index is the same sprite in every frame.
@@ -594,11 +603,26 @@ namespace MMSimulatorModule
                 });
                 #endregion
                 #endregion
-            }).BeginInvoke((iar) =>
+            };
+            load.BeginInvoke((iar) =>
             {
-                // Runs on the worker thread once the body finishes, even if the body threw. Frames
-                // is never empty here, so playback starts after every load.
+                // Runs on the worker thread once the body finishes, even if the body threw. A
+                // failed load, such as a missing picture, is logged and its partial frames are
+                // dropped, so playback starts only after a complete load.
                 isLoading = false;
+                try
+                {
+                    load.EndInvoke(iar);
+                }
+                catch (Exception ex)
+                {
+                    Common.Log.ErrorMessage("模拟器加载场景出错：" + ex.Message);
+                    Frames.Clear();
+                    synchronizationContext.Post((obj) =>
+                    {
+                        this.Invalidate();
+                    }, null);
+                }
                 #region 开启播放
                 playFrameIndex = 0;
                 if (Frames.Count > 0)

@@ -18,11 +18,11 @@ namespace MMSimulatorModule
         public Image Image { get; set; }
 
         /// <summary>
-        /// 获取绘制区域
+        /// 获取绘制区域，X和Y是中心点
         /// </summary>
         public RectangleF Bounds
         {
-            get { return new RectangleF(X, Y, Width, Height); }
+            get { return new RectangleF(X - Width / 2, Y - Height / 2, Width, Height); }
         }
     }
 }

@@ -194,6 +194,18 @@ namespace MMSimulatorModule
                 OnMenuClick();
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                imagearrowLeft.Dispose();
+                imagearrowRight.Dispose();
+                imagerefresh.Dispose();
+                imagemenu.Dispose();
+            }
+            base.Dispose(disposing);
+        }
         #endregion
 
         #endregion

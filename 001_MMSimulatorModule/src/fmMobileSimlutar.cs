@@ -195,6 +195,7 @@ namespace MMSimulatorModule
             path.AddRectangle(new Rectangle(r, h - r, w - r * 2, r));
             path.AddPie(new Rectangle(w - r * 2, h - r * 2, r * 2, r * 2), 0, 90);
             this.Region = new System.Drawing.Region(path);
+            path.Dispose();
 
             // In landscape the frame is drawn as a portrait frame and rotated 90 degrees, so w and
             // h swap and the translate by the width moves the rotated picture back into view.
@@ -615,6 +616,13 @@ namespace MMSimulatorModule
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                foreach (Image image in new[] { imagebottom, imagebottomPadding, imageleftbottom, imagelefttop, imagerightbottom, imagerighttop, imagetop, imagetopPadding, imageclose })
+                {
+                    image.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

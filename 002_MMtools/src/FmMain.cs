@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GlobalPublic;
@@ -156,7 +155,7 @@ namespace MMtools {
                 AddPluginMenus(menu, MenuCreator.GetMenusByParentName(menu.Name));
             }
             MenuCreator.NoticePlugins.ForEach(plugin => { plugin.RegisterEvents(); plugin.Loaded(); });
-            EProject project = Directory.Exists(MMtoolsConfig.LoadFromXML().TempProjectPath) ? EProject.LoadFromTemp() : null;
+            EProject project = EProject.LoadFromTemp();
             if (project != null && MessageBox.Show(this, "临时文件夹中有未关闭的项目“" + project.ProjectName + "”，是否恢复？", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                 MainCreator.Instance.RecoverProject(project);
             }

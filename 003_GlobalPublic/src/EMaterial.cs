@@ -208,10 +208,13 @@ namespace GlobalPublic
                 // have an image set before frames are added.
                 item.ZIndex = owner.KeyFrames.Count;
                 item.Material = owner;
-                // Each read of Image loads a new copy of the file, so width and height come from
-                // two separate loads.
-                item.Width = item.Material.Image.Width;
-                item.Height = item.Material.Image.Height;
+                // Each read of Image loads a new copy of the file, so it is read once for width and
+                // height and released.
+                using (Image image = item.Material.Image)
+                {
+                    item.Width = image.Width;
+                    item.Height = image.Height;
+                }
                 int index = base.Add(item);
 
 

@@ -516,10 +516,10 @@ namespace GlobalPublic
             string path = MMtoolsConfig.LoadFromXML().TempProjectPath;
             // Takes the first file with the project extension; if several are present, which one
             // is loaded depends on the directory listing order.
-            string filename = Directory.GetFiles(path).FirstOrDefault(d => Path.GetExtension(d) == ".mmtool");
+            string filename = Directory.Exists(path) ? Directory.GetFiles(path).FirstOrDefault(d => Path.GetExtension(d) == ".mmtool") : null;
             if (string.IsNullOrEmpty(filename))
             {
-                // Returns null when no temporary project exists.
+                // Returns null when no temporary project exists, also when the folder is not created yet.
                 return null;
             }
             else

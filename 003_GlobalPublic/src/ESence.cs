@@ -217,21 +217,25 @@ namespace GlobalPublic
                 {
                     return null;
                 }
+                Bitmap thumbnail = null;
                 try
                 {
                     // Sized to the scene, so a scene with zero width or height makes this throw
                     // and the thumbnail becomes null.
-                    var thumbnail = new Bitmap(this.Width, this.Height);
+                    thumbnail = new Bitmap(this.Width, this.Height);
                     using (Graphics g = Graphics.FromImage(thumbnail))
                     {
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
        
-                            // Reading Image loads the file, and it is loaded again for the draw
-                            // below, so the background is read twice.
-                            if (Image != null)
+                            // Reading Image loads a copy of the file, so it is read once and
+                            // released after the draw.
+                            using (Image image = this.Image)
                             {
-                                g.DrawImage(this.Image, this.Bounds);
+                                if (image != null)
+                                {
+                                    g.DrawImage(image, this.Bounds);
+                                }
                             }
                        
 
@@ -245,13 +249,16 @@ namespace GlobalPublic
                             {
                                 // With a tween, the tween's start frame gives the position;
                                 // otherwise the key frame's own bounds are used.
-                                if (material.KeyFrames[0].TweenAnimation == null)
+                                using (Image materialImage = material.Image)
                                 {
-                                    g.DrawImage(material.Image, material.KeyFrames[0].Bounds);
-                                }
-                                else
-                                {
-                                    g.DrawImage(material.Image, material.KeyFrames[0].TweenAnimation.StartTweenFrame.Bounds);
+                                    if (material.KeyFrames[0].TweenAnimation == null)
+                                    {
+                                        g.DrawImage(materialImage, material.KeyFrames[0].Bounds);
+                                    }
+                                    else
+                                    {
+                                        g.DrawImage(materialImage, material.KeyFrames[0].TweenAnimation.StartTweenFrame.Bounds);
+                                    }
                                 }
                                
                             }
@@ -261,6 +268,10 @@ namespace GlobalPublic
                 }
                 catch
                 {
+                    if (thumbnail != null)
+                    {
+                        thumbnail.Dispose();
+                    }
                     return null;
                 }
             }
@@ -367,7 +378,8 @@ namespace GlobalPublic
         /// </summary>
         public void ProjectMovetoTemp()
         {
-            if (!File.Exists(ImagePath))
+            // A scene without a background image has no file to copy.
+            if (!string.IsNullOrEmpty(imageName) && !File.Exists(ImagePath))
             {
                 File.Copy(ImageProjectPath, ImagePath, true);
                 senceManage.ImageInfos.Add(ImagePath);

@@ -159,9 +159,8 @@ namespace GlobalPublic
         {
             get
             {
-                // X and Y are used as the top-left corner of the rectangle here, even though they
-                // are described as the centre point.
-                return new Point(X, Y);
+                // X and Y are the centre point, so the top-left corner is half the size from it.
+                return new Point(X - Width / 2, Y - Height / 2);
             }
         }
 

@@ -154,8 +154,8 @@ namespace GlobalPublic
 
         public virtual bool IsSynchronized
         {
-            // Reports itself as synchronized, though no lock is taken around the list operations.
-            get { return true; }
+            // No lock is taken around the list operations.
+            get { return false; }
         }
 
 
