@@ -138,10 +138,10 @@ namespace MMPackageGenerateModule
         {
             base.OnPaint(e);
 
-            // The border is drawn around the clip rectangle, so the form needs no frame, as its
+            // The border is drawn around the client area, so the form needs no frame, as its
             // border style is None.
             e.Graphics.DrawRectangle(System.Drawing.Pens.Black,
-                new System.Drawing.Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1));
+                new System.Drawing.Rectangle(0, 0, ClientSize.Width - 1, ClientSize.Height - 1));
         }
 
         public int ZIndex
