@@ -519,7 +519,8 @@ namespace GlobalPublic
             string filename = Directory.Exists(path) ? Directory.GetFiles(path).FirstOrDefault(d => Path.GetExtension(d) == ".mmtool") : null;
             if (string.IsNullOrEmpty(filename))
             {
-                // Returns null when no temporary project exists, also when the folder is not created yet.
+                // Returns null when no temporary project exists, also when the folder is not
+                // created yet.
                 return null;
             }
             else
