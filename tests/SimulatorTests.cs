@@ -66,7 +66,7 @@ namespace Tests
             try
             {
                 MobileScreen screen = new MobileScreen();
-                screen.LoadFormESence(sence);
+                screen.LoadFromESence(sence);
                 // 400 ms at 25 frames a second: 10 frames of 40 ms, one entry per visible sprite.
                 Assert.True(SpinWait.SpinUntil(() => screen.Frames.Count == 10 && ((PPCFrame)screen.Frames[9]).Materials.Count == 2, 10000));
                 PPCMaterial[] moving = screen.Frames.OfType<PPCFrame>().Select(f => f.Materials[0]).ToArray();
@@ -88,7 +88,7 @@ namespace Tests
                 // half-built scene plays.
                 File.Delete(((EMaterial)sence.Materials[0]).ImagePath);
                 screen.Stop();
-                screen.LoadFormESence(sence);
+                screen.LoadFromESence(sence);
                 Assert.True(SpinWait.SpinUntil(() => output.ToString().Contains("模拟器加载场景出错") && screen.Frames.Count == 0, 10000));
             }
             finally
@@ -133,7 +133,7 @@ namespace Tests
                 form.Controls.Add(screen);
                 form.Show();
                 screen.GetMenu();
-                DUIScrollableControl menu = (DUIScrollableControl)TestHelper.Field(screen, "menuDispaly");
+                DUIScrollableControl menu = (DUIScrollableControl)TestHelper.Field(screen, "menuDisplay");
                 Assert.True(SpinWait.SpinUntil(() => menu.DUIControls.Count == 2 && !(bool)TestHelper.Field(screen, "isLoading"), 10000));
                 Bitmap thumbnail = (Bitmap)((MenuSence)menu.DUIControls[0]).Image;
                 Assert.Equal(Color.Lime.ToArgb(), thumbnail.GetPixel(5, 100).ToArgb());

@@ -81,9 +81,9 @@ namespace MMSimulatorModule
             Interval = 40
         };
         /// <summary>
-        /// 场景播放
+        /// 背景音乐已播放
         /// </summary>
-        bool isplay = false;
+        bool isMusicPlayed = false;
         /// <summary>
         /// 获取当前页
         /// </summary>
@@ -195,7 +195,7 @@ namespace MMSimulatorModule
         /// <summary>
         /// 目录显示
         /// </summary>
-        DUIScrollableControl menuDispaly = new DUIScrollableControl()
+        DUIScrollableControl menuDisplay = new DUIScrollableControl()
         {
             Visible = false,
             Dock = DockStyle.Fill,
@@ -232,8 +232,8 @@ namespace MMSimulatorModule
             // Captured in the constructor, so the control has to be created on the UI thread;
             // otherwise Current may be null and every Post call fails.
             synchronizationContext = SynchronizationContext.Current;
-            menuDispaly.VerticalScroll.Thickness = 5;
-            DUIControls.Add(menuDispaly);
+            menuDisplay.VerticalScroll.Thickness = 5;
+            DUIControls.Add(menuDisplay);
             this.frames = new PPCFrameCollection(this);
             this.audios = new PPCAudioCollection(this);
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
@@ -245,11 +245,11 @@ namespace MMSimulatorModule
             // the UI thread and only calls Invalidate, never draws.
             playTimer.Elapsed += (s, e) =>
                 {
-                    // isplay makes the background music start only once per run; the parameterless
-                    // Play resets it.
-                    if (BackgroundMusic != null && !isplay)
+                    // isMusicPlayed makes the background music start only once per run; the
+                    // parameterless Play resets it.
+                    if (BackgroundMusic != null && !isMusicPlayed)
                     {
-                        isplay = true;
+                        isMusicPlayed = true;
                         BackgroundMusic.Play();
                     }
                     #region 声音播放
@@ -298,8 +298,8 @@ namespace MMSimulatorModule
             Sence = Global.Project.CurrentSence;
             // Tile side = (width - space) / columns - space, with at least one column. With width
             // 325, space 5 and a 50-pixel tile: 320 / 55 = 5 columns, 320 / 5 - 5 = 59.
-            var column = (menuDispaly.ClientSize.Width - space) / (((menuDispaly.ClientSize.Width - space) / (senceSize.Width + space) == 0) ? 1 : ((menuDispaly.ClientSize.Width - space) / (senceSize.Width + space))) - space;
-            senceSize = new Size(column, column);
+            var tileSide = (menuDisplay.ClientSize.Width - space) / (((menuDisplay.ClientSize.Width - space) / (senceSize.Width + space) == 0) ? 1 : ((menuDisplay.ClientSize.Width - space) / (senceSize.Width + space))) - space;
+            senceSize = new Size(tileSide, tileSide);
         }
         /// <summary>
         /// 播放
@@ -307,7 +307,7 @@ namespace MMSimulatorModule
         public void Play()
         {
             if (isPlaying) return;
-            isplay = false;
+            isMusicPlayed = false;
             // Throws if senceIndex is still -1, that is, if no scene has been selected yet.
             this.Play(Global.Project.Sences[senceIndex]);
             synchronizationContext.Post((obj) =>
@@ -323,7 +323,7 @@ namespace MMSimulatorModule
         {
             // Repeat requests during a load are dropped rather than queued.
             if (isLoading) return;
-            LoadFormESence(sence);
+            LoadFromESence(sence);
         }
         /// <summary>
         /// 暂停
@@ -360,7 +360,7 @@ namespace MMSimulatorModule
         /// 加载场景 in
         /// </summary>
         /// <param name="sence"></param>
-        public void LoadFormESence(ESence sence)
+        public void LoadFromESence(ESence sence)
         {
             // Loading is set before the worker starts, so OnPaint draws the progress bar from the
             // very next repaint.
@@ -381,7 +381,7 @@ namespace MMSimulatorModule
                         AudioPath = Global.Project.BackgroundMusic.AudioPath
                     };
                 }
-                var m = JSonEntity.JSonSence.LoadFromESence(sence);
+                var jsonSence = JSonEntity.JSonSence.LoadFromESence(sence);
                 // Key times (Stime) are multiplied by 40 to get milliseconds.
                 const int multiple = 40;
                 Frames.Clear();
@@ -394,7 +394,7 @@ namespace MMSimulatorModule
                 // The background picture is shared by reference between all frames of the scene;
                 // the file's own image is released once copied.
                 Image bitmap;
-                using (Image original = Image.FromFile(m.BackPic))
+                using (Image original = Image.FromFile(jsonSence.BackPic))
                 {
                     bitmap = Common.Tools.CloneImage(original);
                 }
@@ -402,7 +402,7 @@ namespace MMSimulatorModule
                 #region 底图
                 // A scene with no sprites gets one static frame. The early return still reaches
                 // the completion callback, so the timer starts.
-                if (m.MFrame.Count == 0)
+                if (jsonSence.MFrame.Count == 0)
                 {
                     PPCFrame ppcframe = new PPCFrame()
                     {
@@ -420,7 +420,7 @@ namespace MMSimulatorModule
                 #region 帧数量
                 // Length of the scene is the latest key time over all sprites, in milliseconds; a
                 // sprite with no keys counts as 0.
-                float maxLength = m.MFrame.OfType<JSonEntity.JSonFrame>().Max(CM => CM.Animate.Count == 0 ? 0 : CM.Animate.OfType<JSonEntity.JSonAnimate>().Max(a => a.Stime * multiple));
+                float maxLength = jsonSence.MFrame.OfType<JSonEntity.JSonFrame>().Max(f => f.Animate.Count == 0 ? 0 : f.Animate.OfType<JSonEntity.JSonAnimate>().Max(a => a.Stime * multiple));
                 // Whole-number division: at 30 FPS a frame lasts 33 ms, not 33.3.
                 double oneFrameLength = 1000 / FPS;
                 double currentLength = 0;
@@ -429,7 +429,7 @@ namespace MMSimulatorModule
                 var totalFrameCount = Math.Max(1, (int)(maxLength / oneFrameLength) + (maxLength % oneFrameLength == 0 ? 0 : 1));
                 // One progress step per sprite per frame, which is exactly what the loops below
                 // count.
-                totalLoadCount = totalFrameCount * m.MFrame.Count;
+                totalLoadCount = totalFrameCount * jsonSence.MFrame.Count;
                 synchronizationContext.Post((obj) =>
                 {
                     this.Invalidate();
@@ -445,7 +445,7 @@ namespace MMSimulatorModule
                     Frames.Add(ppcframe);
                 }
                 #region 精灵制作
-                m.MFrame.OfType<JSonEntity.JSonFrame>().ToList().ForEach(frame =>
+                jsonSence.MFrame.OfType<JSonEntity.JSonFrame>().ToList().ForEach(frame =>
                 {
                     #region 声音制作
                     frame.Audios.OfType<JSonEntity.JSonAudio>().ToList().ForEach((a) =>
@@ -453,16 +453,16 @@ namespace MMSimulatorModule
                         Audios.Add(new PPCAudio()
                         {
                             AudioPath = a.AudioPath,
-                            StartTime = (int)a.Stime,
+                            StartTime = a.Stime,
                             ZIndex = a.Id
                         });
                     });
                     #endregion
                     currentLength = 0;
-                    Image bit;
+                    Image spriteImage;
                     using (Image original = Image.FromFile(frame.Pic))
                     {
-                        bit = Common.Tools.CloneImage(original);
+                        spriteImage = Common.Tools.CloneImage(original);
                     }
                     List<JSonEntity.JSonAnimate> list = frame.Animate.OfType<JSonEntity.JSonAnimate>().OrderBy(s => s.Id).ToList();
                     // Each frame gets exactly one entry per sprite, null when hidden, so the
@@ -483,7 +483,7 @@ namespace MMSimulatorModule
                                 material.Width = anime.W;
                                 material.Height = anime.H;
                                 material.Opacity = anime.Opacity;
-                                material.Image = bit;
+                                material.Image = spriteImage;
                                 this.Frames[i].Materials.Add(material);
                                 this.currentLoadCount++;
                                 synchronizationContext.Post((obj) =>
@@ -525,14 +525,13 @@ namespace MMSimulatorModule
                                         // instead of interpolating.
                                         if (i == totalFrameCount - 1)
                                         {
-                                            var m_1 = list[list.Count - 1];
-                                            material = new PPCMaterial();
-                                            material.X = m_1.X;
-                                            material.Y = m_1.Y;
-                                            material.Width = m_1.W;
-                                            material.Height = m_1.H;
-                                            material.Opacity = m_1.Opacity;
-                                            material.Image = bit;
+                                            var lastAnime = list[list.Count - 1];
+                                            material.X = lastAnime.X;
+                                            material.Y = lastAnime.Y;
+                                            material.Width = lastAnime.W;
+                                            material.Height = lastAnime.H;
+                                            material.Opacity = lastAnime.Opacity;
+                                            material.Image = spriteImage;
                                             this.Frames[i].Materials.Add(material);
                                             this.currentLoadCount++;
                                             synchronizationContext.Post((obj) =>
@@ -545,18 +544,13 @@ namespace MMSimulatorModule
                                             // Linear fraction between the two keys. For keys at 0
                                             // and 400 ms and frame time 100 ms this gives 0.25, a
                                             // quarter of the way.
-                                            double propotion = (currentLength - fromAnime.Stime * multiple) / (toAnime.Stime * multiple - fromAnime.Stime * multiple);
-                                            double X = fromAnime.X + propotion * (toAnime.X - fromAnime.X);
-                                            double Y = fromAnime.Y + propotion * (toAnime.Y - fromAnime.Y);
-                                            double W = fromAnime.W + propotion * (toAnime.W - fromAnime.W);
-                                            double H = fromAnime.H + propotion * (toAnime.H - fromAnime.H);
-                                            double Opacity = fromAnime.Opacity + propotion * (toAnime.Opacity - fromAnime.Opacity);
-                                            material.X = (float)X;
-                                            material.Y = (float)Y;
-                                            material.Width = (float)W;
-                                            material.Height = (float)H;
-                                            material.Opacity = (float)Opacity;
-                                            material.Image = bit;
+                                            double proportion = (currentLength - fromAnime.Stime * multiple) / (toAnime.Stime * multiple - fromAnime.Stime * multiple);
+                                            material.X = (float)(fromAnime.X + proportion * (toAnime.X - fromAnime.X));
+                                            material.Y = (float)(fromAnime.Y + proportion * (toAnime.Y - fromAnime.Y));
+                                            material.Width = (float)(fromAnime.W + proportion * (toAnime.W - fromAnime.W));
+                                            material.Height = (float)(fromAnime.H + proportion * (toAnime.H - fromAnime.H));
+                                            material.Opacity = (float)(fromAnime.Opacity + proportion * (toAnime.Opacity - fromAnime.Opacity));
+                                            material.Image = spriteImage;
                                             this.Frames[i].Materials.Add(material);
                                             this.currentLoadCount++;
                                             synchronizationContext.Post((obj) =>
@@ -581,7 +575,7 @@ namespace MMSimulatorModule
                                 material.Width = a.W;
                                 material.Height = a.H;
                                 material.Opacity = a.Opacity;
-                                material.Image = bit;
+                                material.Image = spriteImage;
                                 this.Frames[i].Materials.Add(material);
                                 this.currentLoadCount++;
                                 synchronizationContext.Post((obj) =>
@@ -660,10 +654,10 @@ namespace MMSimulatorModule
             // rows.
             var xcount = this.ClientRectangle.Width - space >= senceSize.Width + space ? (this.ClientRectangle.Width - space) / (senceSize.Width + space) : 1;
             int x = 0, y = 0;
-            for (var i = 0; i < menuDispaly.DUIControls.Count; i++)
+            for (var i = 0; i < menuDisplay.DUIControls.Count; i++)
             {
-                menuDispaly.DUIControls[i].X = x * senceSize.Width + space * (x + 1);
-                menuDispaly.DUIControls[i].Y = y * senceSize.Height + space * (y + 1);
+                menuDisplay.DUIControls[i].X = x * senceSize.Width + space * (x + 1);
+                menuDisplay.DUIControls[i].Y = y * senceSize.Height + space * (y + 1);
                 if (x < xcount - 1)
                 {
                     x++;
@@ -684,8 +678,8 @@ namespace MMSimulatorModule
             // build at the same time.
             if (isLoading) return;
             isLoading = true;
-            menuDispaly.Visible = true;
-            menuDispaly.DUIControls.Clear();
+            menuDisplay.Visible = true;
+            menuDisplay.DUIControls.Clear();
             totalLoadCount = Global.Project.Sences.Count;
             currentLoadCount = 0;
             new Action(() =>
@@ -707,11 +701,11 @@ namespace MMSimulatorModule
                         if (menuSence.ClientRectangle.Contains(e.Location))
                         {
                             Sence = menuSence.Tag as ESence;
-                            menuDispaly.Visible = false;
+                            menuDisplay.Visible = false;
                             Invalidate();
                         }
                     };
-                    menuDispaly.DUIControls.Add(menuSence);
+                    menuDisplay.DUIControls.Add(menuSence);
                     currentLoadCount++;
                     synchronizationContext.Post((obj) =>
                     {
@@ -726,7 +720,7 @@ namespace MMSimulatorModule
                 {
                     this.Invalidate();
                 }, null);
-                menuDispaly.Focus();
+                menuDisplay.Focus();
             }, null);
         }
         #endregion
@@ -755,7 +749,7 @@ namespace MMSimulatorModule
             }
             else
             {
-                if (menuDispaly.Visible)
+                if (menuDisplay.Visible)
                 {
                     base.OnPaint(e);
                     return;
