@@ -172,24 +172,20 @@ namespace MMSimulatorModule
         {
             base.OnMouseClick(e);
 
-            Rectangle rf = this.RefreshRegion;
-            if (rf.Contains(e.Location))
+            if (this.RefreshRegion.Contains(e.Location))
             {
                 OnRefreshClick();
             }
 
-            Rectangle r1 = this.ArrowLeftRegion;
-            if (r1.Contains(e.Location))
+            if (this.ArrowLeftRegion.Contains(e.Location))
             {
                 OnBackClick();
             }
-            Rectangle r2 = this.ArrowRightRegion;
-            if (r2.Contains(e.Location))
+            if (this.ArrowRightRegion.Contains(e.Location))
             {
                 OnForwardClick();
             }
-            Rectangle rm = this.MenuRegion;
-            if (rm.Contains(e.Location))
+            if (this.MenuRegion.Contains(e.Location))
             {
                 OnMenuClick();
             }

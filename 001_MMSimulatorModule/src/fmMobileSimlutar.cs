@@ -327,19 +327,18 @@ namespace MMSimulatorModule
         private void DrawShadow(Graphics g)
         {
             ShadowColors[0] = Color.FromArgb(60, Color.Black);//渐变颜色设置1 
-            int w1, w2;
-            w1 = this.shadowWidth;
-            if (w1 <= 4)
-                w2 = 180;
-            else if (w1 <= 15)
-                w2 = 155;
-            else if (w1 <= 50)
-                w2 = 140;
-            else if (w1 <= 100)
-                w2 = 135;
+            int cornerAlpha;
+            if (shadowWidth <= 4)
+                cornerAlpha = 180;
+            else if (shadowWidth <= 15)
+                cornerAlpha = 155;
+            else if (shadowWidth <= 50)
+                cornerAlpha = 140;
+            else if (shadowWidth <= 100)
+                cornerAlpha = 135;
             else
-                w2 = 180;
-            CornerColors[0] = Color.FromArgb(w2, Color.Black);//渐变颜色设置2
+                cornerAlpha = 180;
+            CornerColors[0] = Color.FromArgb(cornerAlpha, Color.Black);//渐变颜色设置2
             Size corSize = new Size(shadowWidth + shadowRadius, shadowWidth + shadowRadius);
             // Edge strips fill the length between two corner squares; a form shorter than two
             // corners gives a negative size.
@@ -360,7 +359,7 @@ namespace MMSimulatorModule
         /// </summary>
         private void DrawCorners(Graphics g, Size corSize)
         {
-            Action<int> sd = (n) =>
+            Action<int> drawCorner = (n) =>
             {
                 using (System.Drawing.Drawing2D.GraphicsPath p = new System.Drawing.Drawing2D.GraphicsPath())
                 {
@@ -370,35 +369,35 @@ namespace MMSimulatorModule
                     Point inrect_pos = new Point();
                     Point start1 = new Point();
                     Point start2 = new Point();
-                    PointF point5Position;
+                    PointF centerPoint;
                     float startAngle;
                     switch (n)
                     {
                         case 1://左上角  180 到 270度
                             rect_pos = new Point(0, 0);
                             startAngle = 180;
-                            point5Position = new PointF(wholeCorSize.Width - roundCorSize.Width * 0.5f, wholeCorSize.Height - roundCorSize.Height * 0.5f);
+                            centerPoint = new PointF(wholeCorSize.Width - roundCorSize.Width * 0.5f, wholeCorSize.Height - roundCorSize.Height * 0.5f);
                             start1 = new Point(corSize.Width, shadowWidth);
                             start2 = new Point(shadowWidth, corSize.Height);
                             break;
                         case 3://右上角  270 到 0度
                             rect_pos = new Point(Width - wholeCorSize.Width, 0);
                             startAngle = 270;
-                            point5Position = new PointF(rect_pos.X + roundCorSize.Width * 0.5f, wholeCorSize.Height - roundCorSize.Height * 0.5f);
+                            centerPoint = new PointF(rect_pos.X + roundCorSize.Width * 0.5f, wholeCorSize.Height - roundCorSize.Height * 0.5f);
                             start1 = new Point(Width - shadowWidth, corSize.Height);
                             start2 = new Point(Width - corSize.Width, shadowWidth);
                             break;
                         case 7://左下角   90 到 180度
                             rect_pos = new Point(0, Height - wholeCorSize.Height);
                             startAngle = 90;
-                            point5Position = new PointF(wholeCorSize.Width - roundCorSize.Width * 0.5f, rect_pos.Y + roundCorSize.Height * 0.5f);
+                            centerPoint = new PointF(wholeCorSize.Width - roundCorSize.Width * 0.5f, rect_pos.Y + roundCorSize.Height * 0.5f);
                             start1 = new Point(shadowWidth, Height - corSize.Height);
                             start2 = new Point(corSize.Width, Height - shadowWidth);
                             break;
                         default://右下角   0 到 90度
                             rect_pos = new Point(Width - wholeCorSize.Width, Height - wholeCorSize.Height);
                             startAngle = 0;
-                            point5Position = new PointF(rect_pos.X + roundCorSize.Width * 0.5f, rect_pos.Y + roundCorSize.Height * 0.5f);
+                            centerPoint = new PointF(rect_pos.X + roundCorSize.Width * 0.5f, rect_pos.Y + roundCorSize.Height * 0.5f);
                             start1 = new Point(Width - corSize.Width, Height - shadowWidth);
                             start2 = new Point(Width - shadowWidth, Height - corSize.Height);
                             break;
@@ -432,7 +431,7 @@ namespace MMSimulatorModule
                         cb.Colors = colors;
                         cb.Positions = fs;
                         br.InterpolationColors = cb;
-                        br.CenterPoint = point5Position;
+                        br.CenterPoint = centerPoint;
                         g.FillPath(br, p);
                     }
                 }
@@ -440,10 +439,10 @@ namespace MMSimulatorModule
 
             // Any value other than 1, 3 or 7 falls to the default case, so 9 gives the
             // bottom-right corner.
-            sd(1);
-            sd(3);
-            sd(7);
-            sd(9);
+            drawCorner(1);
+            drawCorner(3);
+            drawCorner(7);
+            drawCorner(9);
 
         }
         /// <summary>
