@@ -119,7 +119,7 @@ namespace MMPackageGenerateModule
             // The export runs off the UI thread so the form can paint while it runs. Close must go
             // through Invoke because the form belongs to the UI thread. IsBackground keeps this
             // thread from holding the process open on exit.
-            Thread thead = new Thread(() =>
+            Thread thread = new Thread(() =>
             {
                 ExportPackageWithoutProgress(packagePath);
                 //打开文件夹
@@ -130,8 +130,8 @@ namespace MMPackageGenerateModule
                     this.Close();
                 }));
             });
-            thead.IsBackground = true;
-            thead.Start();
+            thread.IsBackground = true;
+            thread.Start();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -227,8 +227,7 @@ namespace MMPackageGenerateModule
 
             // The dialog shown is the shared Instance. OnLoad reads packagePath, so it must be set
             // before ShowDialog, which blocks until the worker thread closes the form.
-            var dialog = instance;
-            dialog.ShowDialog();
+            instance.ShowDialog();
         }
 
         public void ExportPackageWithoutProgress(string exportPath)
@@ -252,7 +251,7 @@ namespace MMPackageGenerateModule
             int count = 0;
             foreach (var sence in sences)
             {
-                foreach (JSonFrame fram in sence.MFrame)
+                foreach (JSonFrame frame in sence.MFrame)
                 {
                     count++;
                 }
@@ -306,9 +305,9 @@ namespace MMPackageGenerateModule
                             // Audio names use scene index, frame index and audio Id. Two audios
                             // with the same Id in one frame give the same name, and the second
                             // File.Copy throws.
-                            string picname = "Audio_" + i + "_" + f + "_" + a.Id + Path.GetExtension(a.AudioPath);
-                            File.Copy(a.AudioPath, UploadOrgpicPath + "\\" + picname);
-                            a.AudioPath = picname;
+                            string audioname = "Audio_" + i + "_" + f + "_" + a.Id + Path.GetExtension(a.AudioPath);
+                            File.Copy(a.AudioPath, UploadOrgpicPath + "\\" + audioname);
+                            a.AudioPath = audioname;
                         }
                     });
                     #endregion
@@ -325,8 +324,7 @@ namespace MMPackageGenerateModule
             pb.IsUnknowValue = true;
             pb.Value = 0;
 
-            JSonFile file = jsonfile;
-            file.Fileheader = new JSonFileHeader()
+            jsonfile.Fileheader = new JSonFileHeader()
             {
                 Author = Global.Project.Author,
                 Chapter = Global.Project.CurrentCount.ToString(),
@@ -337,7 +335,7 @@ namespace MMPackageGenerateModule
                 IsLocked = Global.Project.IsEncryption ? (byte)1 : (byte)0,
                 KeyWord = Global.Project.Keywords,
                 Language = Global.Project.Language,
-                MainVersion = (byte)1,
+                MainVersion = 1,
                 MakedData = Global.Project.MakeDate.Year.ToString() + Global.Project.MakeDate.Month.ToString() + Global.Project.MakeDate.Day.ToString(),
                 Maker = Global.Project.Maker,
                 MarkLength = 0,
@@ -345,7 +343,7 @@ namespace MMPackageGenerateModule
                 PublishData = Global.Project.PublishDate.Year.ToString() + Global.Project.PublishDate.Month.ToString() + Global.Project.PublishDate.Day.ToString(),
                 Publisher = Global.Project.Publisher,
                 ReservedF0 = sences.Select(s => s.MFrame.OfType<JSonFrame>().ToList().Exists(f => f.Animate.Count > 2)).Aggregate(true, (s1, s2) => s1 ? s2 : false) ? "0" : "1",//1为自动，0为点击
-                ScenVersion = (byte)1,
+                ScenVersion = 1,
                 ScreenSize = new BaseSize() { Width = (uint)Global.Project.Resolution.Width, Height = (uint)Global.Project.Resolution.Height },
                 SenceCount = Global.Project.Sences.Count,
                 ReservedF1 = "",
@@ -356,7 +354,7 @@ namespace MMPackageGenerateModule
             #region 处理背景音乐
             if (Global.Project.BackgroundMusic != null)
             {
-                file.Fileheader.Sound = new JSonSound()
+                jsonfile.Fileheader.Sound = new JSonSound()
                 {
                     FileName = Global.Project.BackgroundMusic.AudioPath,
                     IsLoop = Global.Project.BackgroundMusic.IsLoop
@@ -365,11 +363,11 @@ namespace MMPackageGenerateModule
 
             // If the music file does not exist, FileName keeps the project's original path in the
             // manifest and nothing is copied.
-            if (file.Fileheader.Sound != null && File.Exists(file.Fileheader.Sound.FileName))
+            if (jsonfile.Fileheader.Sound != null && File.Exists(jsonfile.Fileheader.Sound.FileName))
             {
-                string picname = "BackgroundMusic" + Path.GetExtension(file.Fileheader.Sound.FileName);
-                File.Copy(file.Fileheader.Sound.FileName, UploadOrgpicPath + "\\" + picname);
-                file.Fileheader.Sound.FileName = picname;
+                string musicname = "BackgroundMusic" + Path.GetExtension(jsonfile.Fileheader.Sound.FileName);
+                File.Copy(jsonfile.Fileheader.Sound.FileName, UploadOrgpicPath + "\\" + musicname);
+                jsonfile.Fileheader.Sound.FileName = musicname;
             }
             #endregion
 
