@@ -52,10 +52,10 @@ namespace MMtools {
             dUIButton.Font = new Font("微软雅黑", 18, FontStyle.Bold, GraphicsUnit.Point, 134);
             this.DUIControls.Add(dUIButton);
             // 防止用户连点
-            bool flag = false;
+            bool started = false;
             dUIButton.Click += (s, e) => {
-                if (flag) { return; }
-                flag = true;
+                if (started) { return; }
+                started = true;
                 dUIPictureBox.Visible = false;
                 dUIButton.Visible = false;
                 // Each page builds its own buttons because a control can sit in only one page's
@@ -122,8 +122,8 @@ namespace MMtools {
                     dUIPictureBox.Visible = true;
                     dUIButton.Visible = true;
                     // A second handler is added to the same button; the first is cut short by the
-                    // flag, so a click here only closes the form. A repeat Finish adds one more
-                    // handler each time.
+                    // started flag, so a click here only closes the form. A repeat Finish adds one
+                    // more handler each time.
                     dUIButton.Click += (s2, e2) => {
                         Finish();
                     };
@@ -163,12 +163,12 @@ namespace MMtools {
         /// <param name="e"></param>
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
-            using (SolidBrush str = new SolidBrush(Color.FromArgb(220, 224, 225))) {
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(220, 224, 225))) {
                 string message = "快速入门";
                 SizeF size = e.Graphics.MeasureString(message, font);
                 // Centres the title text in the 65-pixel title band: with a text height of 32, Y =
                 // 32 - 16 = 16.
-                e.Graphics.DrawString(message, font, str, new PointF(10, titleHeight / 2 - size.Height / 2));
+                e.Graphics.DrawString(message, font, brush, new PointF(10, titleHeight / 2 - size.Height / 2));
             }
         }
 

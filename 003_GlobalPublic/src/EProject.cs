@@ -158,8 +158,7 @@ namespace GlobalPublic
                 {
                     return string.Empty;
                 }
-                string path = ProjectLocation + @"\" + ProjectName;
-                return path;
+                return ProjectLocation + @"\" + ProjectName;
             }
         }
         /// <summary>
@@ -525,8 +524,7 @@ namespace GlobalPublic
             }
             else
             {
-                var pro =EProject .LoadFromBinary(filename);
-                return pro;
+                return EProject.LoadFromBinary(filename);
             }
       
         }
